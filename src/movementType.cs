@@ -1,0 +1,5 @@
+//How an enemy moves while it is not active
+public enum movementType {
+	Standing,
+	MovingBetweenPoints
+}
