@@ -21,8 +21,7 @@ public class CheckPoint : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Another checkpoint became last_CP, so this one hides its marker; last_CP must be set
-		// before an active checkpoint reaches this line.
+		// Another checkpoint became last_CP, so this one hides its marker.
 		if(activeCP && LevelManager.last_CP.position != transform.position){
 			if(LevelManager.enableGOinCP){
 				go.renderer.enabled = false;
@@ -35,6 +34,7 @@ public class CheckPoint : MonoBehaviour {
 		// Only the object tagged "Player" counts; the audio component must exist on this object.
 		if(other.gameObject.tag == "Player"){
 			activeCP = true;
+			LevelManager.last_CP = transform;
 
 			audio.clip = CheckPointSound;
 			audio.Play();

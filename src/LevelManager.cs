@@ -133,9 +133,11 @@ public class LevelManager : MonoBehaviour {
 		if(LevelName != Application.loadedLevelName){
 			if(Application.loadedLevelName != GameOverScene){
 				bool exists = false;
-				// The save key stores the latest scene; "_lvls" holds a ';'-separated list of
+				// The save key stores the latest level; "_lvls" holds a ';'-separated list of
 				// reached levels, e.g. ";Level 1;Level 2".
-				PlayerPrefs.SetString(unisc, Application.loadedLevelName);
+				if(Application.loadedLevelName != MenuScene){
+					PlayerPrefs.SetString(unisc, Application.loadedLevelName);
+				}
 				string sc = PlayerPrefs.GetString(unisc + "_lvls", string.Empty);
 				if(sc.Length > 0){
 					string[] bsc = sc.Split(';');
@@ -158,6 +160,7 @@ public class LevelManager : MonoBehaviour {
 				score = 0;
 			}
 			LevelName = Application.loadedLevelName;
+			onceLoad = false;
 			if(DeleteBonusesAfterLevel){
 				bonuses = 0;
 			}
@@ -189,8 +192,7 @@ public class LevelManager : MonoBehaviour {
 				GameObject.FindGameObjectWithTag("Player").SendMessage("Die");
 			}
 			
-			// onceLoad stops repeated loads while the next scene starts; it is never reset, since
-			// this object persists.
+			// onceLoad stops repeated loads while the next scene starts; a scene change resets it.
 			if(EnableTransferToNextLevelByScore && score >= NecessaryScore && !onceLoad){
 				onceLoad = true;
 				// Next scene by build index, so level order in the build settings matters.

@@ -36,4 +36,25 @@ public class JobTests {
 	public void PlayLoadsTheLevelAfterTheMenu(){
 		Assert.StartsWith("loaded Level 1\n", Do("click Play"));
 	}
+
+	[Fact]
+	public void CheckPointsBecomeTheRespawnPoint(){
+		Do("click Play");
+		Assert.Contains("CheckPoint 1 plays CheckPointSound\nCheckPoint 1/Flag shown\n", Do("enter CheckPoint 1"));
+		Assert.Contains("CheckPoint 2 plays CheckPointSound\nCheckPoint 2/Flag shown\nCheckPoint 1/Flag hidden\n", Do("enter CheckPoint 2"));
+		Assert.Contains("(10.0, 0.0, 0.0)", Do("enter Spikes 1", "where Player"));
+	}
+
+	[Fact]
+	public void TheNecessaryScoreLoadsTheNextSceneInEveryLevel(){
+		Assert.Contains("loaded Level 2\n", Do("click Play", "enter Coin 1", "enter Coin 2", "enter Coin 3"));
+		Assert.Contains("loaded GameOver\n", Do("enter Coin 1", "enter Coin 2", "enter Coin 3"));
+	}
+
+	[Fact]
+	public void EnteringALevelSavesItToResumeButNotTheMenu(){
+		Do("click Play", "enter Coin 1", "enter Coin 2", "enter Coin 3", "enter Spikes 1", "enter Spikes 2", "enter Spikes 3");
+		Do("click Main Menu");
+		Assert.StartsWith("loaded Level 2\n", Do("click Play #2"));
+	}
 }
