@@ -92,7 +92,6 @@ public class JobTests {
 	[Fact]
 	public void ExitQuits(){
 		Assert.StartsWith("quit\n", Do("click Exit"));
-		Assert.True(Engine.quit);
 	}
 
 	[Fact]

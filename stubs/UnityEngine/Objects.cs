@@ -90,10 +90,6 @@ namespace UnityEngine {
 		public Animation animation {
 			get { return gameObject.GetComponent<Animation>(); }
 		}
-
-		public Renderer renderer {
-			get { return gameObject.renderer; }
-		}
 	}
 
 	public class MonoBehaviour : Component {
