@@ -110,23 +110,25 @@ public class Enemy : MonoBehaviour {
 			animation.Play();
 		}
 		
-		// Attack reschedules itself, so only this one-shot start should launch it.
+		// Attack reschedules itself, so this one-shot start ends a loop left from the last time
+		// before it launches a new one.
 		if(activeEn && !onceActive && !dead){
 			onceNotActive = false;
 			onceActive = true;
 			animation.clip = attackAnimation;
 			animation.wrapMode = WrapMode.Loop;
 			animation.Play();
+			StopCoroutine("Attack");
 			StartCoroutine("Attack");
 		}
 		
 		if(activeEn && !dead && LevelManager.playerH + AndroidMM.fHP > 0){
 			transform.LookAt(GameObject.FindGameObjectWithTag("Player").transform);
 			Transform pl = GameObject.FindGameObjectWithTag("Player").transform;
-			// Absolute differences are used as the local offset after LookAt, so speed grows with
-			// distance; e.g. 4 units away moves 4 units per second.
-			Vector3 translation = new Vector3(Mathf.Abs(pl.position.x - transform.position.x), 0, Mathf.Abs(pl.position.z - transform.position.z));
-			transform.Translate(translation*Time.deltaTime);
+			// The ground offset to the player is the velocity, so speed grows with distance; e.g. 4
+			// units away moves 4 units per second.
+			Vector3 translation = new Vector3(pl.position.x - transform.position.x, 0, pl.position.z - transform.position.z);
+			transform.Translate(translation*Time.deltaTime, Space.World);
 		}
 		
 		// CheckPoints uses a tolerance of 1 unit per axis, so arrival flips direction and restarts
@@ -160,6 +162,8 @@ public class Enemy : MonoBehaviour {
 			}
 		}else{
 			move = false;
+			// The leg's clock waits while the enemy does not patrol, so it resumes where it left.
+			startTime += Time.deltaTime;
 		}
 		
 	}
@@ -238,7 +242,7 @@ public class Enemy : MonoBehaviour {
 		
 		yield return new WaitForSeconds(TimeBetweenAttacks);
 		if (activeEn && !dead){
-			StartCoroutine(Attack());
+			StartCoroutine("Attack");
 		}
 	}
 

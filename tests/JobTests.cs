@@ -154,9 +154,13 @@ public class JobTests {
 		Do("wait 6");
 		Assert.StartsWith("(0.0, 0.0, 11.1)\n", Do("where Enemy"));
 		Assert.Contains("Enemy animates Attack (Loop)\n", Do("enter Enemy Field"));
+		Do("leave Enemy Field", "enter Enemy Field");
 		Assert.Contains("| Health: 1 at", Do("enter Enemy", "wait 2", "where Enemy"));
 		Assert.Contains("Enemy animates Run (Loop)\n", Do("leave Enemy Field"));
 		Assert.Contains("| Health: 1 at", Do("wait 2"));
+		Do("leave Enemy", "enter CheckPoint 2", "enter Spikes 1", "enter Enemy Field", "wait 6");
+		Assert.StartsWith("(10.0, 0.0, 0.0)\n", Do("where Enemy"));
+		Assert.Contains("(0.0, 0.0, 12.7)\n", Do("leave Enemy Field", "where Enemy"));
 	}
 
 	[Fact]

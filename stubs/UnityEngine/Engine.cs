@@ -18,7 +18,7 @@ namespace UnityEngine {
 		internal static List<GameObject> doomed = new List<GameObject>();
 		internal static int pending = -1;
 		static List<GameObject[]> touching = new List<GameObject[]>();
-		static List<Tuple<MonoBehaviour, IEnumerator, float>> routines = new List<Tuple<MonoBehaviour, IEnumerator, float>>();
+		static List<Tuple<MonoBehaviour, IEnumerator, float, string>> routines = new List<Tuple<MonoBehaviour, IEnumerator, float, string>>();
 		static string click;
 		static int clickNumber;
 		static int frames;
@@ -45,7 +45,7 @@ namespace UnityEngine {
 				if(Time.time >= r.Item3){
 					routines.Remove(r);
 					if(!r.Item1.dead){
-						Resume(r.Item1, r.Item2);
+						Resume(r.Item1, r.Item2, r.Item4);
 					}
 				}
 			}
@@ -112,11 +112,16 @@ namespace UnityEngine {
 			screen.Add(text + " at " + position.x + "," + position.y);
 		}
 
-		internal static void Resume(MonoBehaviour owner, IEnumerator routine){
+		// name is the method's for a coroutine started by name, which alone can be stopped.
+		internal static void Resume(MonoBehaviour owner, IEnumerator routine, string name = null){
 			if(routine.MoveNext()){
 				float wait = routine.Current is WaitForSeconds w ? w.seconds : 0;
-				routines.Add(Tuple.Create(owner, routine, Time.time + wait));
+				routines.Add(Tuple.Create(owner, routine, Time.time + wait, name));
 			}
+		}
+
+		internal static void Stop(MonoBehaviour owner, string name){
+			routines.RemoveAll(r => ReferenceEquals(r.Item1, owner) && r.Item4 == name);
 		}
 
 		internal static string Path(GameObject o){

@@ -100,7 +100,11 @@ namespace UnityEngine {
 		}
 
 		public void StartCoroutine(string methodName){
-			StartCoroutine((IEnumerator)Engine.Method(this, methodName).Invoke(this, null));
+			Engine.Resume(this, (IEnumerator)Engine.Method(this, methodName).Invoke(this, null), methodName);
+		}
+
+		public void StopCoroutine(string methodName){
+			Engine.Stop(this, methodName);
 		}
 	}
 
@@ -130,6 +134,11 @@ namespace UnityEngine {
 			Vector3 right = new Vector3(forward.z, 0, -forward.x).normalized;
 			position = position + right * translation.x + new Vector3(0, translation.y, 0) + forward * translation.z;
 		}
+
+		// Moves along the world's axes, the one space the scripts name.
+		public void Translate(Vector3 translation, Space relativeTo){
+			position = position + translation;
+		}
 	}
 
 	public class AudioSource : Component {
@@ -151,6 +160,8 @@ namespace UnityEngine {
 	}
 
 	public enum WrapMode { Once, Loop }
+
+	public enum Space { World }
 
 	public class Renderer : Component {
 		private bool shown = true;
