@@ -114,25 +114,17 @@ namespace UnityEngine {
 	public class Transform : Component {
 		public Vector3 position;
 		public Transform parent;
-		private Vector3 forward = new Vector3(0, 0, 1);
 
 		public Transform FindChild(string name){
 			GameObject o = Engine.objects.Find(c => c.transform.parent == this && c.name == name);
 			return o?.transform;
 		}
 
+		// Turning is not drawn.
 		public void LookAt(Transform target){
-			LookAt(target.position);
 		}
 
 		public void LookAt(Vector3 worldPosition){
-			forward = (worldPosition - position).normalized;
-		}
-
-		// Moves along the turned axes: right is up x forward.
-		public void Translate(Vector3 translation){
-			Vector3 right = new Vector3(forward.z, 0, -forward.x).normalized;
-			position = position + right * translation.x + new Vector3(0, translation.y, 0) + forward * translation.z;
 		}
 
 		// Moves along the world's axes, the one space the scripts name.

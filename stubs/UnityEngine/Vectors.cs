@@ -17,10 +17,6 @@ namespace UnityEngine {
 			get { return (float)Math.Sqrt(x * x + y * y + z * z); }
 		}
 
-		public Vector3 normalized {
-			get { return magnitude > 0 ? this * (1 / magnitude) : this; }
-		}
-
 		public static Vector3 operator +(Vector3 a, Vector3 b){
 			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		}
