@@ -268,13 +268,13 @@ public class LevelManager : MonoBehaviour {
 			if(EnableBonuses){
 				if(EnableBonusesPicture){
 					if(EnableTransferToNextLevelByBonuses && ShowNecessaryAmountOfBonuses){
-						GUI.Label(bonusesR, new GUIContent(bonuses.ToString() + "/ " + NecessaryAmountOfBonuses.ToString(), (Texture) BonusesPicture), "Bonuses");
+						GUI.Label(bonusesR, new GUIContent(bonuses.ToString() + "/ " + NecessaryAmountOfBonuses.ToString(), BonusesPicture), "Bonuses");
 					}else{
-						GUI.Label(bonusesR, new GUIContent(bonuses.ToString(), (Texture) BonusesPicture), "Bonuses");
+						GUI.Label(bonusesR, new GUIContent(bonuses.ToString(), BonusesPicture), "Bonuses");
 					}
 				}else{
 					if(EnableTransferToNextLevelByBonuses && ShowNecessaryAmountOfBonuses){
-						GUI.Label(bonusesR, new GUIContent(BonusesName + ": " + bonuses.ToString() + "/" + NecessaryAmountOfBonuses.ToString(), (Texture) BonusesPicture), "Bonuses");
+						GUI.Label(bonusesR, new GUIContent(BonusesName + ": " + bonuses.ToString() + "/" + NecessaryAmountOfBonuses.ToString(), BonusesPicture), "Bonuses");
 					}else{
 						GUI.Label(bonusesR, BonusesName + ": " + bonuses.ToString(), "Bonuses");
 					}
@@ -293,7 +293,7 @@ public class LevelManager : MonoBehaviour {
 			
 			if(EnableLives){
 				if(EnableLifePicture){
-					GUI.Label(livesR, new GUIContent("x " + lives.ToString(), (Texture) LifePicture), "Lives");
+					GUI.Label(livesR, new GUIContent("x " + lives.ToString(), LifePicture), "Lives");
 				}else{
 					GUI.Label(livesR, "Lives: " + lives.ToString(), "Lives");
 				}
