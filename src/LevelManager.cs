@@ -121,7 +121,7 @@ public class LevelManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Requires MainMenu.Awake to have run earlier, otherwise the save key is null.
-		unisc = MainMenu.unisc;
+		saveCode = MainMenu.saveCode;
 		playerH = PlayerStartHealth;
 		playerMH = PlayerMaxHealth;
 		lives = StartAmountOfLives;
@@ -136,9 +136,9 @@ public class LevelManager : MonoBehaviour {
 				// The save key stores the latest level; "_lvls" holds a ';'-separated list of
 				// reached levels, e.g. ";Level 1;Level 2".
 				if(Application.loadedLevelName != MenuScene){
-					PlayerPrefs.SetString(unisc, Application.loadedLevelName);
+					PlayerPrefs.SetString(saveCode, Application.loadedLevelName);
 				}
-				string sc = PlayerPrefs.GetString(unisc + "_lvls", string.Empty);
+				string sc = PlayerPrefs.GetString(saveCode + "_lvls", string.Empty);
 				if(sc.Length > 0){
 					string[] bsc = sc.Split(';');
 					foreach(string s in bsc){
@@ -149,7 +149,7 @@ public class LevelManager : MonoBehaviour {
 				}
 				// Appends only new, non-menu scenes so the list has no duplicates.
 				if(!exists && Application.loadedLevelName != MenuScene){
-					PlayerPrefs.SetString(unisc + "_lvls", PlayerPrefs.GetString(unisc + "_lvls", string.Empty) + ";" + Application.loadedLevelName);
+					PlayerPrefs.SetString(saveCode + "_lvls", PlayerPrefs.GetString(saveCode + "_lvls", string.Empty) + ";" + Application.loadedLevelName);
 				}
 			}else{
 				// Entering the game-over scene resets the run; health goes to the configured max,
@@ -301,7 +301,7 @@ public class LevelManager : MonoBehaviour {
 		}
 	}
 	
-	public static string unisc;
+	public static string saveCode;
 	
 	/// <summary>
 	/// Called by name through SendMessage from collected bonuses.

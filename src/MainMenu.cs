@@ -19,11 +19,11 @@ public class MainMenu : MonoBehaviour {
 	public bool EnableLines;
 	
 	//APK name (For saves, you can put anything and it still will work if it is not empty)
-	public static string unisc;
+	public static string saveCode;
 	
 	void Awake(){
 		// Published statically so LevelManager uses the same save key.
-		unisc = UniSaveCode;
+		saveCode = UniSaveCode;
 	}
 	
 	private int page = 0;
@@ -96,7 +96,7 @@ public class MainMenu : MonoBehaviour {
 			scrollPosition = GUILayout.BeginScrollView(scrollPosition, GUILayout.Width(Screen.width / 3), GUILayout.Height(Screen.height / 2 - 100));
 			// Reads the level list LevelManager appended to; empty entries from the leading ';'
 			// are skipped.
-			string sc = PlayerPrefs.GetString(unisc + "_lvls", string.Empty);
+			string sc = PlayerPrefs.GetString(saveCode + "_lvls", string.Empty);
 			if(sc.Length > 0){
 				string[] bsc = sc.Split(';');
 				foreach(string s in bsc){
