@@ -11,11 +11,11 @@ public class CrashingPlatform : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		if(other.gameObject.tag == "Player"){
 			// Each new entry starts another timer; the first to finish destroys the platform.
-			StartCoroutine(Des());
+			StartCoroutine(Crash());
 		}
 	}
 
-	IEnumerator Des(){
+	IEnumerator Crash(){
 		yield return new WaitForSeconds(CrashAfter);
 		Destroy(gameObject);
 	}
