@@ -138,10 +138,10 @@ public class LevelManager : MonoBehaviour {
 				if(Application.loadedLevelName != MenuScene){
 					PlayerPrefs.SetString(saveCode, Application.loadedLevelName);
 				}
-				string sc = PlayerPrefs.GetString(saveCode + "_lvls", string.Empty);
-				if(sc.Length > 0){
-					string[] bsc = sc.Split(';');
-					foreach(string s in bsc){
+				string levels = PlayerPrefs.GetString(saveCode + "_lvls", string.Empty);
+				if(levels.Length > 0){
+					string[] levelNames = levels.Split(';');
+					foreach(string s in levelNames){
 						if(s != string.Empty && s == Application.loadedLevelName){
 							exists = true;
 						}

@@ -96,10 +96,10 @@ public class MainMenu : MonoBehaviour {
 			scrollPosition = GUILayout.BeginScrollView(scrollPosition, GUILayout.Width(Screen.width / 3), GUILayout.Height(Screen.height / 2 - 100));
 			// Reads the level list LevelManager appended to; empty entries from the leading ';'
 			// are skipped.
-			string sc = PlayerPrefs.GetString(saveCode + "_lvls", string.Empty);
-			if(sc.Length > 0){
-				string[] bsc = sc.Split(';');
-				foreach(string s in bsc){
+			string levels = PlayerPrefs.GetString(saveCode + "_lvls", string.Empty);
+			if(levels.Length > 0){
+				string[] levelNames = levels.Split(';');
+				foreach(string s in levelNames){
 					if(s != string.Empty){
 						if(GUILayout.Button(s, "MButton")){
 							Application.LoadLevel(s);
@@ -118,12 +118,12 @@ public class MainMenu : MonoBehaviour {
 			
 			if(EnableLines){
 				// '$' marks a line break in Credits.
-				string[] s = Credits.Split('$');
-				string ss = string.Empty;
-				foreach(string t in s){
-					ss += t + "\n";
+				string[] lines = Credits.Split('$');
+				string text = string.Empty;
+				foreach(string line in lines){
+					text += line + "\n";
 				}
-				GUILayout.TextArea(ss);
+				GUILayout.TextArea(text);
 			}else{
 				GUILayout.TextArea(Credits);
 			}
