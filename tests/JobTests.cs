@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of shared/JOBS.md, each driven through the example's scenes as a user types them.
+/// What the scripts do, each driven through the example's scenes as a user types them.
 /// </summary>
 public class JobTests {
 
